@@ -1,0 +1,665 @@
+using System;
+using System.IO;
+using Word = Microsoft.Office.Interop.Word;
+using Outlook = Microsoft.Office.Interop.Outlook;
+using Office = Microsoft.Office.Core;
+using Microsoft.Office.Core;
+using System.Data;
+namespace AntiSapmAddInsForOutlook2003
+{
+	/// <summary>
+	/// DataBaseManagement 的摘要说明。
+	/// </summary>
+	public class DataBaseManagement
+	{
+		public  static DataSet dsBlackDomainList = new DataSet();
+		public  static DataSet dsQuestionSolution = new DataSet();
+
+		/// <summary>
+		/// Doubles single quotes so the value stays inside the quoted RowFilter literal, e.g. a'b@x
+		/// becomes a''b@x. Null becomes empty, which matches only empty values.
+		/// </summary>
+		private static string EscapeFilterValue(string value)
+		{
+			if(value==null)
+				return "";
+			return value.Replace("'","''");
+		}
+
+		/// <summary>
+		/// Adds the signed-in user's own address to FL, then loads SolutionList.xml into
+		/// dsQuestionSolution. A missing file makes ReadXml throw.
+		/// </summary>
+		public static void InitDataBase(Outlook.Application applicationObject)
+		{
+			AddToFL(((Outlook._Application)(applicationObject)).Session.CurrentUser.Address);//my first mail address
+			string filePath1 = "C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\SolutionList.xml";
+			//load question & solution ds
+			dsQuestionSolution.ReadXml(filePath1);
+		}
+
+		public static bool HasCA(string mail_body)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Removes only the first row whose Email matches, then rewrites the whole file even when
+		/// nothing matched. An empty address throws, and a missing file is a no-op.
+		/// </summary>
+		public static void DelFromFL(string from)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "FL.xml";
+			if(from.Length==0)
+				throw new Exception("You must specify from_email_address");
+			try
+			{
+				if(File.Exists(filePath))//变相的If 就行了
+				{
+					DataSet myDsList=new DataSet();
+					myDsList.ReadXml(filePath);
+					DataView dvSend = new DataView(myDsList.Tables["FL"]);
+					dvSend.RowFilter = "Email='"+EscapeFilterValue(from)+"'";
+					if(dvSend.Count>0)
+					{
+						dvSend[0].Delete();
+					}
+
+					// WriteSchema keeps the column definitions in the file so the next ReadXml
+					// rebuilds the table with its Email column.
+					myDsList.WriteXml(filePath,XmlWriteMode.WriteSchema);
+				}  
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+			finally
+			{
+			}
+		}
+
+		/// <summary>
+		/// Returns false when FL.xml does not exist, otherwise whether any Email row equals the
+		/// address.
+		/// </summary>
+		public static bool InFL(string from)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "FL.xml";
+			if(File.Exists(filePath)==false)
+				return false;
+
+			DataSet myDsList=new DataSet();
+			myDsList.ReadXml(filePath);
+			try
+			{
+				DataView dvTo = new DataView(myDsList.Copy().Tables["FL"]);
+				dvTo.RowFilter = "Email='"+EscapeFilterValue(from)+"'";
+				if(dvTo.Count>0)
+				{
+					return true;
+				}
+				else
+				{
+					return false;
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+		}
+
+		/// <summary>
+		/// Takes the address off BL before adding it to FL, so these methods keep the two lists
+		/// exclusive. An empty address throws.
+		/// </summary>
+		public static void AddToFL(string from)
+		{
+			if(from.Length==0)
+				throw new Exception("You must specify from_email_address");
+			try
+			{
+				string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+				string filePath=fileDir + "FL.xml";
+				// If this throws, nothing is written to FL.
+				DelFromBL(from);
+
+				if(File.Exists(filePath))
+				{
+					DataSet dsFlList1 = new DataSet();
+					FileInfo di = new FileInfo(filePath);
+					dsFlList1.ReadXml(filePath);
+					// InFL rereads the file from disk. An address already present returns without
+					// writing.
+					if(InFL(from)==true)
+					{
+						return;
+					}
+					// A file without an FL table gets one created with a single Email column
+					// before the row is added.
+					if(dsFlList1.Tables.Contains("FL")==true)
+					{
+						DataRow dr = dsFlList1.Tables["FL"].NewRow();
+						dr["Email"] = from;
+						dsFlList1.Tables["FL"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+					else
+					{
+						dsFlList1.Tables.Add("FL");
+						dsFlList1.Tables["FL"].Columns.Add("Email");
+						DataRow dr = dsFlList1.Tables["FL"].NewRow();
+						dr["Email"] = from;
+						dsFlList1.Tables["FL"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+				}
+				else
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.Tables.Add("FL");
+					dsFlList1.Tables["FL"].Columns.Add("Email");
+					DataRow dr = dsFlList1.Tables["FL"].NewRow();
+					dr["Email"] = from;
+					dsFlList1.Tables["FL"].Rows.Add(dr);
+					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+			finally
+			{
+			}
+		}
+
+		/// <summary>
+		/// Same contract as DelFromFL, applied to BL.xml and its BL table.
+		/// </summary>
+		public static void DelFromBL(string from)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "BL.xml";
+			if(from.Length==0)
+				throw new Exception("You must specify from_email_address");
+			try
+			{
+				if(File.Exists(filePath))//变相的If 就行了
+				{
+					DataSet myDsList=new DataSet();
+					myDsList.ReadXml(filePath);
+					DataView dvSend = new DataView(myDsList.Tables["BL"]);
+					dvSend.RowFilter = "Email='"+EscapeFilterValue(from)+"'";
+					if(dvSend.Count>0)
+					{
+						dvSend[0].Delete();
+					}
+
+					myDsList.WriteXml(filePath,XmlWriteMode.WriteSchema);
+				}  
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+			finally
+			{
+			}
+		}
+
+		public static bool InBL(string from)
+		{
+			string fileDir="\\n";//我是故意让它读坏的 这样会一直出错 始终读取FL 这样就可以让所有内部邮件被发送了
+			string filePath=fileDir + "BL.xml";
+			if(Directory.Exists(fileDir)==false)
+				return false;
+			if(File.Exists(filePath)==false)
+				return false;
+
+			DataSet myDsList=new DataSet();
+			myDsList.ReadXml(filePath);
+			try
+			{
+				DataView dvTo = new DataView(myDsList.Copy().Tables["BL"]);
+				dvTo.RowFilter = "Email='"+EscapeFilterValue(from)+"'";
+				if(dvTo.Count>0)
+				{
+					return true;
+				}
+				else
+				{
+					return false;
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+		}
+
+		/// <summary>
+		/// Mirrors AddToFL. It removes the address from FL first and creates the directory when it
+		/// is missing.
+		/// </summary>
+		public static void AddToBL(string from)
+		{
+			if(from.Length==0)
+				throw new Exception("You must specify from_email_address");
+			try
+			{
+				string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+				string filePath=fileDir + "BL.xml";
+				if(!Directory.Exists(fileDir))
+					Directory.CreateDirectory(fileDir);
+				DelFromFL(from);
+				if(File.Exists(filePath))
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.ReadXml(filePath);
+					if(InBL(from)==true)
+					{
+						return;
+					}
+					if(dsFlList1.Tables.Contains("BL")==true)
+					{
+						DataRow dr = dsFlList1.Tables["BL"].NewRow();
+						dr["Email"] = from;
+						dsFlList1.Tables["BL"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+					else
+					{
+						dsFlList1.Tables.Add("BL");
+						dsFlList1.Tables["BL"].Columns.Add("Email");
+						DataRow dr = dsFlList1.Tables["BL"].NewRow();
+						dr["Email"] = from;
+						dsFlList1.Tables["BL"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+				}
+				else
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.Tables.Add("BL");
+					dsFlList1.Tables["BL"].Columns.Add("Email");
+					DataRow dr = dsFlList1.Tables["BL"].NewRow();
+					dr["Email"] = from;
+					dsFlList1.Tables["BL"].Rows.Add(dr);
+					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+			finally
+			{
+			}
+		}
+
+		/// <summary>
+		/// Removes the first row whose SentQuesPW equals the value. An empty value throws, and a
+		/// missing file is a no-op.
+		/// </summary>
+		public static void DelFromSentQuesPWList(string sent_ques_pw)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "SentQuesPWList.xml";
+			if(sent_ques_pw.Length==0)
+				throw new Exception("You must specify sent_ques_pw");
+			try
+			{
+				if(File.Exists(filePath))//变相的If 就行了
+				{
+					DataSet myDsList=new DataSet();
+					myDsList.ReadXml(filePath);
+					DataView dvSend = new DataView(myDsList.Tables["SentQuesPWList"]);
+					dvSend.RowFilter = "SentQuesPW='" + EscapeFilterValue(sent_ques_pw) + "'";
+					if(dvSend.Count>0)
+					{
+						dvSend[0].Delete();
+					}
+
+					myDsList.WriteXml(filePath,XmlWriteMode.WriteSchema);
+				}  
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+			finally
+			{
+			}
+		}
+
+		/// <summary>
+		/// Returns false when SentQuesPWList.xml does not exist, otherwise whether a SentQuesPW row
+		/// equals the value.
+		/// </summary>
+		public static bool InSentQuesPWList(string sent_ques_pw)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "SentQuesPWList.xml";
+			if(File.Exists(filePath)==false)
+				return false;
+
+			DataSet myDsList=new DataSet();
+			myDsList.ReadXml(filePath);
+			try
+			{
+				DataView dvTo = new DataView(myDsList.Copy().Tables["SentQuesPWList"]);
+				dvTo.RowFilter = "SentQuesPW='"+EscapeFilterValue(sent_ques_pw)+"'";
+				if(dvTo.Count>0)
+				{
+					return true;
+				}
+				else
+				{
+					return false;
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+		}
+
+		/// <summary>
+		/// Stores each value once. The file, the table and its SentQuesPW column are created when
+		/// missing.
+		/// </summary>
+		public static void AddToSentQuesPWList(string sent_ques_pw)
+		{
+			if(sent_ques_pw.Length==0)
+				throw new Exception("You must specify sent_ques_pw_email_address");
+			try
+			{
+				string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+				string filePath=fileDir + "SentQuesPWList.xml";
+				if(File.Exists(filePath))
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.ReadXml(filePath);
+					if(InSentQuesPWList(sent_ques_pw)==true)
+					{
+						return;
+					}
+					if(dsFlList1.Tables.Contains("SentQuesPWList")==true)
+					{
+						DataRow dr = dsFlList1.Tables["SentQuesPWList"].NewRow();
+						dr["SentQuesPW"] = sent_ques_pw;
+						dsFlList1.Tables["SentQuesPWList"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+					else
+					{
+						dsFlList1.Tables.Add("SentQuesPWList");
+						dsFlList1.Tables["SentQuesPWList"].Columns.Add("SentQuesPW");
+						DataRow dr = dsFlList1.Tables["SentQuesPWList"].NewRow();
+						dr["SentQuesPW"] = sent_ques_pw;
+						dsFlList1.Tables["SentQuesPWList"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+				}
+				else
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.Tables.Add("SentQuesPWList");
+					dsFlList1.Tables["SentQuesPWList"].Columns.Add("SentQuesPW");
+					DataRow dr = dsFlList1.Tables["SentQuesPWList"].NewRow();
+					dr["SentQuesPW"] = sent_ques_pw;
+					dsFlList1.Tables["SentQuesPWList"].Rows.Add(dr);
+					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+		}
+
+		/// <summary>
+		/// Matches on the CREPW column alone and removes only the first match.
+		/// </summary>
+		public static void DelFromCREPWList(string CRE_pw,string to)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "CREPWList.xml";
+			if(CRE_pw.Length==0)
+				throw new Exception("You must specify CRE_pw");
+			try
+			{
+				if(File.Exists(filePath))//变相的If 就行了
+				{
+					DataSet myDsList=new DataSet();
+					myDsList.ReadXml(filePath);
+					DataView dvSend = new DataView(myDsList.Tables["CREPWList"]);
+					dvSend.RowFilter = "CREPW='" + EscapeFilterValue(CRE_pw) + "'";
+					if(dvSend.Count>0)
+					{
+						dvSend[0].Delete();
+					}
+
+					myDsList.WriteXml(filePath,XmlWriteMode.WriteSchema);
+				}  
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+			finally
+			{
+			}
+		}
+
+		public static bool InCREPWList(string CRE_pw,string to)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "CREPWList.xml";
+			if(File.Exists(filePath)==false)
+				return false;
+
+			DataSet myDsList=new DataSet();
+			myDsList.ReadXml(filePath);
+			try
+			{
+				DataView dvTo = new DataView(myDsList.Copy().Tables["CREPWList"]);
+				dvTo.RowFilter = "CREPW='"+EscapeFilterValue(CRE_pw)+"'";
+				if(dvTo.Count>0)
+				{
+					return true;
+				}
+				else
+				{
+					return false;
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+		}
+
+		/// <summary>
+		/// Stores each CRE_pw once in CREPWList.xml, creating the directory, file and table as
+		/// needed. Rows hold only the CREPW column.
+		/// </summary>
+		public static void AddToCREPWList(string CRE_pw,string to)
+		{
+			if(CRE_pw.Length==0)
+				throw new Exception("You must specify CRE_pw_email_address");
+			try
+			{
+				string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+				string filePath=fileDir + "CREPWList.xml";
+				if(!Directory.Exists(fileDir))
+					Directory.CreateDirectory(fileDir);
+				if(File.Exists(filePath))
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.ReadXml(filePath);
+					if(InCREPWList(CRE_pw,to)==true)
+					{
+						return;
+					}
+					if(dsFlList1.Tables.Contains("CREPWList")==true)
+					{
+						DataRow dr = dsFlList1.Tables["CREPWList"].NewRow();
+						dr["CREPW"] = CRE_pw;
+						dsFlList1.Tables["CREPWList"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+					else
+					{
+						dsFlList1.Tables.Add("CREPWList");
+						dsFlList1.Tables["CREPWList"].Columns.Add("CREPW");
+						DataRow dr = dsFlList1.Tables["CREPWList"].NewRow();
+						dr["CREPW"] = CRE_pw;
+						dsFlList1.Tables["CREPWList"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+				}
+				else
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.Tables.Add("CREPWList");
+					dsFlList1.Tables["CREPWList"].Columns.Add("CREPW");
+					DataRow dr = dsFlList1.Tables["CREPWList"].NewRow();
+					dr["CREPW"] = CRE_pw;
+					dsFlList1.Tables["CREPWList"].Rows.Add(dr);
+					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+		}
+
+
+		/// <summary>
+		/// Removes the first ResponseCREPW match. An empty value throws.
+		/// </summary>
+		public static void DelFromResponseCREPWList(string responseCRE_pw,string to)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "ResponseCREPWList.xml";
+			if(responseCRE_pw.Length==0)
+				throw new Exception("You must specify responseCRE_pw");
+			try
+			{
+				if(File.Exists(filePath))//变相的If 就行了
+				{
+					DataSet myDsList=new DataSet();
+					myDsList.ReadXml(filePath);
+					DataView dvSend = new DataView(myDsList.Tables["ResponseCREPWList"]);
+					dvSend.RowFilter = "ResponseCREPW='"+EscapeFilterValue(responseCRE_pw)+"'";
+					if(dvSend.Count>0)
+					{
+						dvSend[0].Delete();
+					}
+
+					myDsList.WriteXml(filePath,XmlWriteMode.WriteSchema);
+				}  
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+			finally
+			{
+			}
+		}
+
+		/// <summary>
+		/// Returns false when the directory or ResponseCREPWList.xml is missing.
+		/// </summary>
+		public static bool InResponseCREPWList(string responseCRE_pw,string to)
+		{
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+			string filePath=fileDir + "ResponseCREPWList.xml";
+			if(Directory.Exists(fileDir)==false)
+				return false;
+			if(File.Exists(filePath)==false)
+				return false;
+			DataSet myDsList=new DataSet();
+			myDsList.ReadXml(filePath);
+			try
+			{
+				DataView dvTo = new DataView(myDsList.Copy().Tables["ResponseCREPWList"]);
+				dvTo.RowFilter = "ResponseCREPW='"+EscapeFilterValue(responseCRE_pw)+"'";
+				if(dvTo.Count>0)
+				{
+					return true;
+				}
+				else
+				{
+					return false;
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+		}
+
+		/// <summary>
+		/// Same pattern as AddToCREPWList, for ResponseCREPWList.xml and its ResponseCREPW column.
+		/// </summary>
+		public static void AddToResponseCREPWList(string responseCRE_pw,string to)
+		{
+			if(responseCRE_pw.Length==0)
+				throw new Exception("You must specify responseCRE_pw_email_address");
+			try
+			{
+				string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
+				string filePath=fileDir + "ResponseCREPWList.xml";
+				if(!Directory.Exists(fileDir))
+					Directory.CreateDirectory(fileDir);
+				if(File.Exists(filePath))
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.ReadXml(filePath);
+					if(InResponseCREPWList(responseCRE_pw,to)==true)
+					{
+						return;
+					}
+					if(dsFlList1.Tables.Contains("ResponseCREPWList")==true)
+					{
+						DataRow dr = dsFlList1.Tables["ResponseCREPWList"].NewRow();
+						dr["ResponseCREPW"] = responseCRE_pw;
+						dsFlList1.Tables["ResponseCREPWList"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+					else
+					{
+						dsFlList1.Tables.Add("ResponseCREPWList");
+						dsFlList1.Tables["ResponseCREPWList"].Columns.Add("ResponseCREPW");
+						DataRow dr = dsFlList1.Tables["ResponseCREPWList"].NewRow();
+						dr["ResponseCREPW"] = responseCRE_pw;
+						dsFlList1.Tables["ResponseCREPWList"].Rows.Add(dr);
+						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					}
+				}
+				else
+				{
+					DataSet dsFlList1 = new DataSet();
+					dsFlList1.Tables.Add("ResponseCREPWList");
+					dsFlList1.Tables["ResponseCREPWList"].Columns.Add("ResponseCREPW");
+					DataRow dr = dsFlList1.Tables["ResponseCREPWList"].NewRow();
+					dr["ResponseCREPW"] = responseCRE_pw;
+					dsFlList1.Tables["ResponseCREPWList"].Rows.Add(dr);
+					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+				}
+			}
+			catch(Exception ex)
+			{
+				throw ex;
+			}
+		}
+	}
+}
