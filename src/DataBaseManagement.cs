@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Word = Microsoft.Office.Interop.Word;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
 using Microsoft.Office.Core;

@@ -1,4 +1,3 @@
-using Word = Microsoft.Office.Interop.Word;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
 using Microsoft.Office.Core;
@@ -16,6 +15,38 @@ namespace AntiSapmAddInsForOutlook2003
 		/// </summary>
 		public Events()
 		{
+		}
+
+		public static void RegisterEvent_NewMailEx(Outlook.Application applicationObject)
+		{
+			applicationObject.NewMailEx += new Outlook.ApplicationEvents_11_NewMailExEventHandler(Actions.outLookApp_NewMailEx);
+		}
+
+		public static void RegisterEvent_SendMailOut(Outlook.Application applicationObject)
+		{
+			applicationObject.ItemSent += new Outlook.ApplicationEvents_11_ItemSentEventHandler(Actions.outLookApp_ItemSent);
+		}
+
+		/// <summary>
+		/// Hooks the button's Click to the handler of the name Connect created it with.
+		/// </summary>
+		public static void RegisterEvent_StandardBoxButton(CommandBarButton button, string buttonName)
+		{
+			switch(buttonName)
+			{
+				case "Anti-Spammer:On":
+					button.Click += new _CommandBarButtonEvents_ClickEventHandler(Actions.btnStatus_Click);
+					break;
+				case "EditW&BList":
+					button.Click += new _CommandBarButtonEvents_ClickEventHandler(Actions.btnEditList_Click);
+					break;
+				case "KillingList":
+					button.Click += new _CommandBarButtonEvents_ClickEventHandler(Actions.killingList_Click);
+					break;
+				case "About":
+					button.Click += new _CommandBarButtonEvents_ClickEventHandler(Actions.btnAbout_Click);
+					break;
+			}
 		}
 	}
 }

@@ -33,11 +33,11 @@ namespace AntiSapmAddInsForOutlook2003
 			if(IsControlInfoMail(mail_body))
 			{
 				
-				EmailStatus questionEmail=new EmailStatus();
-				questionEmail.SetEmailStatus(mail_body);
+				EmailStatus controlEmail=new EmailStatus();
+				controlEmail.SetEmailStatus(mail_body);
 				/// Before Process restore EntriPassword2
-				if(DataBaseManagement.InSentQuesPWList(questionEmail.entri_password2))
-					DataBaseManagement.DelFromSentQuesPWList(questionEmail.entri_password2);
+				if(DataBaseManagement.InSentQuesPWList(controlEmail.entri_password2))
+					DataBaseManagement.DelFromSentQuesPWList(controlEmail.entri_password2);
 				else
 				{
 					if(DataBaseManagement.InFL(alice_email_address))
@@ -45,9 +45,9 @@ namespace AntiSapmAddInsForOutlook2003
 					return;
 				}
 
-				if(AnswerIsRight(mail_body,questionEmail))
+				if(AnswerIsRight(mail_body,controlEmail))
 				{
-					if(!questionEmail.has_ca&&!questionEmail.in_fl&&!questionEmail.in_bl)
+					if(!controlEmail.has_ca&&!controlEmail.in_fl&&!controlEmail.in_bl)
 					{
 						DialogResult flhs=MessageBox.Show(newMail.SenderName +":"+newMail.SenderEmailAddress+"\nHas CORRECTLY answered the question.\nCA Status: NO!\nAdd it to WhiteList?","Add to WhiteList",MessageBoxButtons.YesNoCancel);
 						if(DialogResult.Yes==flhs)
@@ -61,12 +61,12 @@ namespace AntiSapmAddInsForOutlook2003
 							MoveAllBadMailsToDeletedBox(alice_email_address);
 						}
 					}
-					if(!questionEmail.has_ca&&questionEmail.in_fl&&!questionEmail.in_bl)
+					if(!controlEmail.has_ca&&controlEmail.in_fl&&!controlEmail.in_bl)
 					{
 						MoveAllFriendMailsToInBox(alice_email_address);
 					}
 
-					if(questionEmail.has_ca&&!questionEmail.in_fl&&!questionEmail.in_bl)
+					if(controlEmail.has_ca&&!controlEmail.in_fl&&!controlEmail.in_bl)
 					{
 						DialogResult flhs=MessageBox.Show(newMail.SenderName.ToUpper() +":"+newMail.SenderEmailAddress+"\nHas CORRECTLY answered the question.\nCA Status: YES!\nAdd it to WhiteList?","Add to WhiteList",MessageBoxButtons.YesNo);
 						if(DialogResult.Yes==flhs)
@@ -79,7 +79,7 @@ namespace AntiSapmAddInsForOutlook2003
 				else
 				{
 					if(!DataBaseManagement.InFL(alice_email_address))
-					SendQuestionToAlice(alice_email_address,questionEmail);
+					SendQuestionToAlice(alice_email_address,controlEmail);
 				}
 				
 				newMail.Delete();
