@@ -212,7 +212,7 @@ namespace AntiSapmAddInsForOutlook2003
 
 		public static bool InBL(string from)
 		{
-			string fileDir="\\n";//我是故意让它读坏的 这样会一直出错 始终读取FL 这样就可以让所有内部邮件被发送了
+			string fileDir="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
 			string filePath=fileDir + "BL.xml";
 			if(Directory.Exists(fileDir)==false)
 				return false;
