@@ -1,0 +1,82 @@
+using System.Collections;
+using System.Windows.Forms;
+using Xunit;
+
+namespace AntiSapmAddInsForOutlook2003.Tests
+{
+	public class ToolbarTests
+	{
+		[Fact]
+		public void StatusButtonTurnsTheFilterOffAndOn()
+		{
+			using(AddInHost host = new AddInHost())
+			{
+				host.Start();
+				host.Click("Anti-Spammer:On", DialogResult.OK, null);
+				host.Receive("stranger@example.org", "While off", "Hi");
+				Assert.Equal("While off", Assert.Single(host.Mails("Inbox")).Subject);
+
+				host.Click("Anti-Spammer:Off", DialogResult.OK, null);
+				Assert.Equal("On", Connect.status);
+				host.Receive("stranger@example.org", "While on", "Hi");
+				Assert.Equal("While on", Assert.Single(host.Mails("HoldingBox")).Subject);
+			}
+		}
+
+		[Fact]
+		public void EditListButtonSavesWhatWasTypedInAndTakenOut()
+		{
+			using(AddInHost host = new AddInHost())
+			{
+				host.Start();
+				DataBaseManagement.AddToFL("old@example.com");
+				string[] whiteListShown = null;
+				Assert.Equal(new string[] { "WhiteAndBlackList" }, host.Click("EditW&BList", DialogResult.OK, delegate(Form form)
+				{
+					whiteListShown = ((TextBox)form.Controls["textBox1"]).Lines;
+					((TextBox)form.Controls["textBox1"]).Lines = new string[] { "me@example.com", "friend@example.com" };
+					((TextBox)form.Controls["textBox2"]).Text = "foe@example.com";
+				}));
+
+				Assert.Equal(new string[] { "me@example.com", "old@example.com" }, whiteListShown);
+				Assert.True(DataBaseManagement.InFL("friend@example.com"));
+				Assert.False(DataBaseManagement.InFL("old@example.com"));
+				Assert.True(DataBaseManagement.InBL("foe@example.com"));
+				host.Receive("foe@example.com", "From a foe", "Hi");
+				Assert.Equal("From a foe", Assert.Single(host.Mails("Deleted Items")).Subject);
+			}
+		}
+
+		[Fact]
+		public void KillingListButtonSavesTheSubjectsThatGetDeleted()
+		{
+			using(AddInHost host = new AddInHost())
+			{
+				host.Start();
+				Assert.Equal(new string[] { "KillingTitleList" }, host.Click("KillingList", DialogResult.OK, delegate(Form form)
+				{
+					((TextBox)form.Controls["textBox3"]).Text = "Cheap pills\r\n\r\nCheap pills";
+				}));
+
+				Assert.Equal(new ArrayList { "Cheap pills" }, Obvevia.Serializer.DeSerializeObject("KillingTitleList.xml", false));
+				host.Receive("stranger@example.org", "Buy Cheap pills now", "Buy");
+				Assert.Equal("Buy Cheap pills now", Assert.Single(host.Mails("Deleted Items")).Subject);
+			}
+		}
+
+		[Fact]
+		public void AboutButtonShowsAboutWithItsPicture()
+		{
+			using(AddInHost host = new AddInHost())
+			{
+				host.Start();
+				bool hasPicture = false;
+				Assert.Equal(new string[] { "About Anti-Spammer 0.40" }, host.Click("About", DialogResult.OK, delegate(Form form)
+				{
+					hasPicture = ((PictureBox)form.Controls["pictureBox1"]).Image != null;
+				}));
+				Assert.True(hasPicture);
+			}
+		}
+	}
+}
