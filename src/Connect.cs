@@ -34,6 +34,8 @@ namespace AntiSapmAddInsForOutlook2003
 		public static Office.CommandBarButton     editListButton;
 		public static Office.CommandBarButton     aboutButton;
 		public static Office.CommandBarButton     killingTitelButton;
+		public static Office.CommandBarButton     updateDBButton;
+		public static Office.CommandBarButton     updateBlackListButton;
 
 		/// <summary>Implements the OnConnection method of the IDTExtensibility2 interface.
 		/// Receives notification that the Add-in is being loaded.</summary>
@@ -131,6 +133,10 @@ namespace AntiSapmAddInsForOutlook2003
 				Events.RegisterEvent_StandardBoxButton(killingTitelButton, "KillingList");
 				aboutButton      = AddInsUI.AddButtonToAntiSpammerBar(toolbar, "About");
 				Events.RegisterEvent_StandardBoxButton(aboutButton, "About");
+				updateDBButton   = AddInsUI.AddButtonToAntiSpammerBar(toolbar, "UpdateDB");
+				Events.RegisterEvent_StandardBoxButton(updateDBButton, "UpdateDB");
+				updateBlackListButton   = AddInsUI.AddButtonToAntiSpammerBar(toolbar, "UpdateBlackList");
+				Events.RegisterEvent_StandardBoxButton(updateBlackListButton, "UpdateBlackList");
 				DataBaseManagement.InitDataBase(applicationObject);
 				// This must run before ShouldBeKilled is used. If an earlier step throws, the kill
 				// list stays null.

@@ -46,6 +46,12 @@ namespace AntiSapmAddInsForOutlook2003
 				case "About":
 					button.Click += new _CommandBarButtonEvents_ClickEventHandler(Actions.btnAbout_Click);
 					break;
+				case "UpdateDB":
+					button.Click += new _CommandBarButtonEvents_ClickEventHandler(Actions.btnUpdateDB_Click);
+					break;
+				case "UpdateBlackList":
+					button.Click += new _CommandBarButtonEvents_ClickEventHandler(Actions.btnUpDateBlackList_Click);
+					break;
 			}
 		}
 	}

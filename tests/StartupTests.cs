@@ -16,7 +16,7 @@ namespace AntiSapmAddInsForOutlook2003.Tests
 
 				Assert.Same(host.Folder("HoldingBox"), host.Folder("Inbox").Folders["HoldingBox"]);
 				CommandBar toolbar = host.Outlook.ActiveExplorer().CommandBars["AntiSpammer Version 0.40"];
-				Assert.Equal(new string[] { "Anti-Spammer:On", "EditW&BList", "KillingList", "About" }, toolbar.Controls.Select(button => button.Caption));
+				Assert.Equal(new string[] { "Anti-Spammer:On", "EditW&BList", "KillingList", "About", "UpdateDB", "UpdateBlackList" }, toolbar.Controls.Select(button => button.Caption));
 				Assert.True(DataBaseManagement.InFL("alice@example.com"));
 				Assert.True(DataBaseManagement.InFL("me@example.com"));
 

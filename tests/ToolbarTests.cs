@@ -1,4 +1,6 @@
 using System.Collections;
+using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -76,6 +78,42 @@ namespace AntiSapmAddInsForOutlook2003.Tests
 					hasPicture = ((PictureBox)form.Controls["pictureBox1"]).Image != null;
 				}));
 				Assert.True(hasPicture);
+			}
+		}
+
+		[Fact]
+		public void UpdateDBButtonWhiteListsContactsAddedSinceStartup()
+		{
+			using(AddInHost host = new AddInHost())
+			{
+				host.Start();
+				host.Outlook.AddContact("bob@example.com");
+				Assert.Single(host.Click("UpdateDB", DialogResult.OK, null));
+				Assert.True(DataBaseManagement.InFL("bob@example.com"));
+			}
+		}
+
+		[Fact]
+		public void UpdateBlackListButtonSavesTheServersListAndTellsWhenTheServerIsGone()
+		{
+			using(AddInHost host = new AddInHost())
+			{
+				host.Start();
+				File.WriteAllText("served.xml", "<NewDataSet><BlackDomain Domain=\"spam.example\"/></NewDataSet>");
+				ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AddInHost.OutputFolder, "BlackListServer.exe") + "\" served.xml");
+				start.UseShellExecute = false;
+				start.RedirectStandardOutput = true;
+				using(Process server = Process.Start(start))
+				{
+					server.StandardOutput.ReadLine();
+					Assert.Equal(new string[] { "Black Domain List Download" }, host.Click("UpdateBlackList", DialogResult.OK, null));
+					server.Kill();
+					server.WaitForExit();
+				}
+				Assert.Contains("spam.example", File.ReadAllText(AddInHost.InstallFolder + "BlackDomainList.xml"));
+				Assert.Equal("spam.example", DataBaseManagement.dsBlackDomainList.Tables["BlackDomain"].Rows[0]["Domain"]);
+
+				Assert.Equal(new string[] { "Exception in btnUpDateBlackList_Click" }, host.Click("UpdateBlackList", DialogResult.OK, null));
 			}
 		}
 	}
