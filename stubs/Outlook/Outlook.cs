@@ -1,7 +1,6 @@
 // Stand-in for Outlook 2003's object model (Microsoft.Office.Interop.Outlook): a mailbox kept in
 // memory, with only the types and members the add-in and the stand-in host call.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Net;
 using System.Text.RegularExpressions;
