@@ -16,6 +16,8 @@ namespace AntiSapmAddInsForOutlook2003
 		private System.ComponentModel.Container components = null;
 
         private static System.Collections.ArrayList _killingList;
+        // Beside the add-in's DLL, so neither the host's working folder nor a file dialog moves it.
+        private static string _killingListFile = Path.Combine(Path.GetDirectoryName(typeof(KillingTitleList).Assembly.Location),"KillingTitleList.xml");
 		public KillingTitleList()
 		{
 			//
@@ -92,9 +94,8 @@ namespace AntiSapmAddInsForOutlook2003
         }
         public static void LoadKillingTitleList()
         {
-            // A relative path, so the file is resolved against the process working directory.
-            if(File.Exists("KillingTitleList.xml"))
-                _killingList = Obvevia.Serializer.DeSerializeObject("KillingTitleList.xml",false) as ArrayList;
+            if(File.Exists(_killingListFile))
+                _killingList = Obvevia.Serializer.DeSerializeObject(_killingListFile,false) as ArrayList;
             else
                 _killingList = new ArrayList();
         }
@@ -104,8 +105,8 @@ namespace AntiSapmAddInsForOutlook2003
 		/// </summary>
 		private void KillingTitleList_Load(object sender, System.EventArgs e)
 		{
-            if(File.Exists("KillingTitleList.xml"))
-                _killingList = Obvevia.Serializer.DeSerializeObject("KillingTitleList.xml",false) as ArrayList;
+            if(File.Exists(_killingListFile))
+                _killingList = Obvevia.Serializer.DeSerializeObject(_killingListFile,false) as ArrayList;
             else
                 _killingList = new ArrayList();
 
@@ -130,7 +131,7 @@ namespace AntiSapmAddInsForOutlook2003
                     _killingList.Add(tmpStr);
             }
            
-            Obvevia.Serializer.SerializeObject(_killingList,"KillingTitleList.xml",false);
+            Obvevia.Serializer.SerializeObject(_killingList,_killingListFile,false);
 		}
 	}
 }

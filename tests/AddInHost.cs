@@ -18,12 +18,13 @@ namespace AntiSapmAddInsForOutlook2003.Tests
 {
 	/// <summary>
 	/// Loads the add-in as the stand-in Outlook does, in a fresh working folder that holds the
-	/// shipped SolutionList.xml under the name the add-in reads.
+	/// shipped SolutionList.xml under the name the add-in reads, with no kill list beside it.
 	/// </summary>
 	public class AddInHost : IDisposable
 	{
 		public const string InstallFolder = "C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\";
 		public static readonly string OutputFolder = AppDomain.CurrentDomain.BaseDirectory;
+		public static readonly string KillingListFile = Path.Combine(Path.GetDirectoryName(typeof(Connect).Assembly.Location), "KillingTitleList.xml");
 		public readonly Microsoft.Office.Interop.Outlook.Application Outlook = new Microsoft.Office.Interop.Outlook.Application("me@example.com");
 		private readonly IDTExtensibility2 addIn = new Connect();
 		private readonly string workFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -36,6 +37,7 @@ namespace AntiSapmAddInsForOutlook2003.Tests
 			Directory.CreateDirectory(workFolder);
 			Directory.SetCurrentDirectory(workFolder);
 			File.Copy(Path.Combine(OutputFolder, "SolutionList.xml"), InstallFolder + "SolutionList.xml");
+			File.Delete(KillingListFile);
 		}
 
 		public void Start()

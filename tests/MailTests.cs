@@ -111,7 +111,7 @@ namespace AntiSapmAddInsForOutlook2003.Tests
 		{
 			using(AddInHost host = new AddInHost())
 			{
-				Obvevia.Serializer.SerializeObject(new ArrayList { "Cheap pills" }, "KillingTitleList.xml", false);
+				Obvevia.Serializer.SerializeObject(new ArrayList { "Cheap pills" }, AddInHost.KillingListFile, false);
 				host.Start();
 				host.Receive("MAILER-DAEMON@example.org", "Undeliverable", "Returned");
 				host.Receive("postmaster", "Returned mail", "Returned");

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
@@ -60,7 +59,14 @@ namespace AntiSapmAddInsForOutlook2003.Tests
 					((TextBox)form.Controls["textBox3"]).Text = "Cheap pills\r\n\r\nCheap pills";
 				}));
 
-				Assert.Equal(new ArrayList { "Cheap pills" }, Obvevia.Serializer.DeSerializeObject("KillingTitleList.xml", false));
+				// A file dialog may leave the host in another working folder.
+				Directory.SetCurrentDirectory(Directory.CreateDirectory("elsewhere").FullName);
+				string shown = null;
+				host.Click("KillingList", DialogResult.OK, delegate(Form form)
+				{
+					shown = ((TextBox)form.Controls["textBox3"]).Text;
+				});
+				Assert.Equal("Cheap pills\r\n", shown);
 				host.Receive("stranger@example.org", "Buy Cheap pills now", "Buy");
 				Assert.Equal("Buy Cheap pills now", Assert.Single(host.Mails("Deleted Items")).Subject);
 			}
