@@ -140,6 +140,9 @@ namespace AntiSapmAddInsForOutlook2003
 
 				foreach(string k in spearate)
 				{
+					// One mail that fails must not leave the rest of the batch unchecked.
+					try
+					{
 					object obj = Connect.applicationObject.Session.GetItemFromID(k,Connect.inBoxFolder.StoreID);
 					MailItem newMail = obj as MailItem;
 
@@ -148,6 +151,10 @@ namespace AntiSapmAddInsForOutlook2003
 						ProcessNewmail.newMail=newMail;
 						
 						ProcessNewmail.AntiSpamProcess();
+					}
+					}
+					catch
+					{
 					}
 				}	
 			}

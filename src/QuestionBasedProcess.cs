@@ -42,6 +42,8 @@ namespace AntiSapmAddInsForOutlook2003
 				{
 					if(DataBaseManagement.InFL(alice_email_address))
 						MoveAllFriendMailsToInBox(alice_email_address);
+					else
+						PutToHoldingFolder(newMail);
 					return;
 				}
 
