@@ -24,7 +24,7 @@ namespace AntiSapmAddInsForOutlook2003
 
 		public static void RegisterEvent_SendMailOut(Outlook.Application applicationObject)
 		{
-			applicationObject.ItemSent += new Outlook.ApplicationEvents_11_ItemSentEventHandler(Actions.outLookApp_ItemSent);
+			applicationObject.ItemSend += new Outlook.ApplicationEvents_11_ItemSendEventHandler(Actions.outLookApp_ItemSent);
 		}
 
 		/// <summary>

@@ -14,7 +14,7 @@ namespace Microsoft.Office.Interop.Outlook
 	public enum OlImportance { olImportanceNormal, olImportanceHigh }
 
 	public delegate void ApplicationEvents_11_NewMailExEventHandler(string EntryIDCollection);
-	public delegate void ApplicationEvents_11_ItemSentEventHandler(object Item, ref bool Cancel);
+	public delegate void ApplicationEvents_11_ItemSendEventHandler(object Item, ref bool Cancel);
 
 	public class _Application
 	{
@@ -40,7 +40,7 @@ namespace Microsoft.Office.Interop.Outlook
 	public class Application : _Application
 	{
 		public event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
-		public event ApplicationEvents_11_ItemSentEventHandler ItemSent;
+		public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
 
 		public Application(string currentUser)
 		{
@@ -67,11 +67,11 @@ namespace Microsoft.Office.Interop.Outlook
 			return contact;
 		}
 
-		internal bool RaiseItemSent(MailItem mail)
+		internal bool RaiseItemSend(MailItem mail)
 		{
 			bool cancel = false;
-			if(ItemSent != null)
-				ItemSent(mail, ref cancel);
+			if(ItemSend != null)
+				ItemSend(mail, ref cancel);
 			return !cancel;
 		}
 	}
@@ -275,7 +275,7 @@ namespace Microsoft.Office.Interop.Outlook
 
 		public void Send()
 		{
-			if(session.application.RaiseItemSent(this))
+			if(session.application.RaiseItemSend(this))
 				Move(session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail));
 		}
 	}
