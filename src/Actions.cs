@@ -101,8 +101,7 @@ namespace AntiSapmAddInsForOutlook2003
 			string message="Your BlackList has been updated!";
 			try
 			{
-				System.MarshalByRefObject mbr= (System.MarshalByRefObject)System.Runtime.Remoting.RemotingServices.Connect(typeof(BlackListServer.IBlackList), "http://localhost:65100/BlackListServer");
-				BlackListServer.IBlackList rb=mbr as BlackListServer.IBlackList;
+				BlackListServer.IBlackList rb=System.Runtime.Remoting.RemotingServices.Connect(typeof(BlackListServer.IBlackList), "http://localhost:65100/BlackListServer") as BlackListServer.IBlackList;
 
 				System.Data.DataSet dssTemp=rb.GetBlackList();
 

@@ -18,7 +18,6 @@ namespace AntiSapmAddInsForOutlook2003
 					try
 					{
 						button=(CommandBarButton)thebar.Controls["Anti-Spammer:On"];
-						;
 					}
 					catch
 					{ 

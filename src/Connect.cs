@@ -80,32 +80,32 @@ namespace AntiSapmAddInsForOutlook2003
 			// lists.
 			try
 			{
-				Connect.inBoxFolder   = (Outlook.MAPIFolder)(applicationObject.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox));
-				Connect.contactFolder = (Outlook.MAPIFolder)(applicationObject.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts));
+				Connect.inBoxFolder   = applicationObject.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
+				Connect.contactFolder = applicationObject.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
 				try
 				{
 					// Add throws when the folder already exists, and the catch then opens the
 					// existing one.
-					Connect.holdingBox   = (Outlook.MAPIFolder)(Connect.inBoxFolder.Folders.Add("HoldingBox", Outlook.OlDefaultFolders.olFolderInbox));
+					Connect.holdingBox   = Connect.inBoxFolder.Folders.Add("HoldingBox", Outlook.OlDefaultFolders.olFolderInbox);
 				}
 				catch
 				{
-					Connect.holdingBox   = (Outlook.MAPIFolder)(Connect.inBoxFolder.Folders["HoldingBox"]);
+					Connect.holdingBox   = Connect.inBoxFolder.Folders["HoldingBox"];
 				}
 				Events.RegisterEvent_NewMailEx(applicationObject);
 				Events.RegisterEvent_SendMailOut(applicationObject);
-				Office.CommandBars cmdBars = (Office.CommandBars)(((Outlook._Explorer)(((Outlook._Application)(applicationObject)).ActiveExplorer())).CommandBars);
+				Office.CommandBars cmdBars = applicationObject.ActiveExplorer().CommandBars;
 				Office.CommandBar  toolbar;
 				try
 				{
 					// The indexer throws when the toolbar is absent. OnBeginShutdown deletes it,
 					// so creating it and importing contacts below normally happen on every
 					// startup.
-					toolbar = (Office.CommandBar)(cmdBars["AntiSpammer Version " + Connect.version]);
+					toolbar = cmdBars["AntiSpammer Version " + Connect.version];
 				}
 				catch
 				{
-					toolbar = (Office.CommandBar)(cmdBars.Add("AntiSpammer Version " + Connect.version, Missing.Value, Missing.Value, Missing.Value));
+					toolbar = cmdBars.Add("AntiSpammer Version " + Connect.version, Missing.Value, Missing.Value, Missing.Value);
 					foreach(var obj in contactFolder.Items)
 					{
 						Outlook.ContactItem aContactItem = obj as Outlook.ContactItem;
@@ -158,12 +158,10 @@ namespace AntiSapmAddInsForOutlook2003
 			Office.CommandBars cmdBars;
 			// The toolbar is found by the current version name. A mismatch lands in the catch and
 			// shows a message box.
-			cmdBars = (Office.CommandBars)(((Outlook._Explorer)(((Outlook._Application)(applicationObject)).ActiveExplorer())).CommandBars);
-			object objTmp;
+			cmdBars = applicationObject.ActiveExplorer().CommandBars;
 			try
 			{
-				objTmp = cmdBars["AntiSpammer Version " + Connect.version];
-				((Office.CommandBar)objTmp).Delete();
+				cmdBars["AntiSpammer Version " + Connect.version].Delete();
 			}
 			catch(System.Exception errTmp)
 			{

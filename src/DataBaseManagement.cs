@@ -31,7 +31,7 @@ namespace AntiSapmAddInsForOutlook2003
 		/// </summary>
 		public static void InitDataBase(Outlook.Application applicationObject)
 		{
-			AddToFL(((Outlook._Application)(applicationObject)).Session.CurrentUser.Address);//my first mail address
+			AddToFL(applicationObject.Session.CurrentUser.Address);//my first mail address
 			string filePath1 = "C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\SolutionList.xml";
 			//load question & solution ds
 			dsQuestionSolution.ReadXml(filePath1);
@@ -129,7 +129,6 @@ namespace AntiSapmAddInsForOutlook2003
 				if(File.Exists(filePath))
 				{
 					DataSet dsFlList1 = new DataSet();
-					FileInfo di = new FileInfo(filePath);
 					dsFlList1.ReadXml(filePath);
 					// InFL rereads the file from disk. An address already present returns without
 					// writing.

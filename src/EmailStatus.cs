@@ -74,8 +74,7 @@ namespace AntiSapmAddInsForOutlook2003
 		/// </summary>
 		public string ChangeEntriPassword2(string mail_body,string old_entri_password2,string new_entri_password2)
 		{
-			mail_body = mail_body.Replace(old_entri_password2, new_entri_password2);
-			return mail_body;
+			return mail_body.Replace(old_entri_password2, new_entri_password2);
 		}
 
 
@@ -175,8 +174,7 @@ namespace AntiSapmAddInsForOutlook2003
 			if (mail_body.IndexOf("+A-----GetOriginalEntriPassword-----S+")>-1)
 			{
 				string tmp = mail_body.Substring(mail_body.IndexOf("+A-----GetOriginalEntriPassword-----S+"));
-				string old_entri_password1 = tmp.Substring(tmp.IndexOf("EntriPassword1:")+15,32);
-				return old_entri_password1;
+				return tmp.Substring(tmp.IndexOf("EntriPassword1:")+15,32);
 			}
 			else
 			{

@@ -14,7 +14,6 @@ namespace AntiSapmAddInsForOutlook2003
 		{
 			string mail_body=newMail.Body;			
 			string alice_email_address=newMail.SenderEmailAddress;
-			string bob_email_address=Connect.applicationObject.Session.CurrentUser.Address;
 			
 			/// It is a NDR email
 			if(alice_email_address.ToLower().IndexOf("mailer-daemon")>=0||alice_email_address.IndexOf("@")<0)
@@ -119,11 +118,9 @@ namespace AntiSapmAddInsForOutlook2003
 			questionEmail.saved_file_name=alice_email_address;
 			questionEmail.entri_password1=questionEmail.GetOriginalEntriPassword(mail_body);
 			
-			string to = alice_email_address;
-			
 			if(noCA_noFL_noBL)
 			{
-				SendQuestionToAlice(to,questionEmail);
+				SendQuestionToAlice(alice_email_address,questionEmail);
 				PutToHoldingFolder(newMail);
 				return;
 			}
@@ -135,13 +132,13 @@ namespace AntiSapmAddInsForOutlook2003
 			}
 			if(noCA_yesFL_noBL)
 			{
-				SendQuestionToAlice(to,questionEmail);
+				SendQuestionToAlice(alice_email_address,questionEmail);
 				PutToHoldingFolder(newMail);
 				return;
 			}
 			if(yesCA_noFL_noBL)
 			{
-				SendQuestionToAlice(to,questionEmail);
+				SendQuestionToAlice(alice_email_address,questionEmail);
 				PutToHoldingFolder(newMail);
 				return;
 			}
@@ -167,7 +164,6 @@ namespace AntiSapmAddInsForOutlook2003
 		public static void SendQuestionToAlice(string alice,EmailStatus email_status)
 		{
 			
-			string questionString = GetQuestion(email_status.QuestionNum);
 			string downloadSite="http://www.spamlab.example/~owner";
 			try
 			{
@@ -184,7 +180,7 @@ namespace AntiSapmAddInsForOutlook2003
 				string file="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\QuestionPics\\"+IntOfPassword+".jpg";
 							
 				FileInfo fi=new FileInfo(file);
-				Attachment mesgToAttachment=mi.Attachments.Add(file,OlAttachmentType.olByValue,1,fi.Name);
+				mi.Attachments.Add(file,OlAttachmentType.olByValue,1,fi.Name);
 				mi.Importance=OlImportance.olImportanceHigh;              
               
 				mi.HTMLBody="<html>\r\n\r\n<head>\r\n<meta http-equiv=\"Content-Language\" content=\"en-us\">\r\n<meta name=\"GENERATOR\" >\r\n<meta name=\"ProgId\" content=\"FrontPage.Editor.Document\">\r\n<meta http-equiv=\"Content-Type\" content=\"text/html;\">\r\n<title>New Page 1</title>\r\n</head>\r\n\r\n<body>\r\n\r\n<p>&lt;Answer&gt;&lt;/Answer&gt;</p>\r\n<p>Anti-Spammer has tried to prove the email was sent by human rather than a machine to\r\n<a href=\""+Connect.applicationObject.Session.CurrentUser.Address+"\">"+Connect.applicationObject.Session.CurrentUser.Address+"</a>.<br>\r\nPlease recognize the attached 3D character figure and fill the code between &lt;Answer&gt; and \r\n&lt;/Answer&gt; to reply (upper/lower case sensitive).Then your email can be received by <a href=\""+Connect.applicationObject.Session.CurrentUser.Address+"\">"+Connect.applicationObject.Session.CurrentUser.Address+"</a>.<br> <br>\r\nIf you can not see the picture, please find it from attachment of the email.<br>\r\n<img src='http://www.spamlab.example/~owner/QuestionPics/"+fi.Name+"' width=\"400\" height=\"100\"><br> <br>\r\nPowered by Anti-Spammer Version "+Connect.version+"<br>\r\nCopyright held by Jordan Q. Lee<br>\r\nDept. of Computer Science, Example University, Example Region<br>\r\nDownload the latest version for free from <a href=\""+downloadSite+"\">"+downloadSite+"</a><br>\r\n+A-------------------------------------S+<br>\r\nEntriPassword1:"+email_status.entri_password1+"<br>\r\nEntriPassword2:"+newPassword+"<br>\r\n+S-------------------------------------A+<br>\r\n</p>\r\n</body>\r\n</html>";
@@ -206,7 +202,7 @@ namespace AntiSapmAddInsForOutlook2003
 		{
 			alice=alice.Trim();
 			bob=bob.Trim();
-			if(alice.ToString()==bob.ToString())
+			if(alice==bob)
 				return true;
 			else
 				return false;
@@ -245,8 +241,7 @@ namespace AntiSapmAddInsForOutlook2003
 		}
 		public static string GetQuestionID(string mail_body)
 		{
-			string sub=mail_body.Substring(mail_body.IndexOf("QuestionID=")+11,7);
-			return sub;
+			return mail_body.Substring(mail_body.IndexOf("QuestionID=")+11,7);
 		
 		}
 		public static int GetQuestionNumber(string mail_body)

@@ -16,10 +16,18 @@ namespace Microsoft.Office.Interop.Outlook
 	public delegate void ApplicationEvents_11_NewMailExEventHandler(string EntryIDCollection);
 	public delegate void ApplicationEvents_11_ItemSendEventHandler(object Item, ref bool Cancel);
 
-	public class _Application
+	public class Application
 	{
-		protected NameSpace session;
-		protected Explorer explorer = new Explorer();
+		private NameSpace session;
+		private Explorer explorer = new Explorer();
+
+		public event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
+		public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
+
+		public Application(string currentUser)
+		{
+			session = new NameSpace(this, currentUser);
+		}
 
 		public NameSpace Session
 		{
@@ -34,17 +42,6 @@ namespace Microsoft.Office.Interop.Outlook
 		public object CreateItem(OlItemType itemType)
 		{
 			return new MailItem(session, null);
-		}
-	}
-
-	public class Application : _Application
-	{
-		public event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
-		public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
-
-		public Application(string currentUser)
-		{
-			session = new NameSpace(this, currentUser);
 		}
 
 		/// <summary>A mail from outside lands in the Inbox, then NewMailEx tells of it.</summary>
@@ -76,18 +73,15 @@ namespace Microsoft.Office.Interop.Outlook
 		}
 	}
 
-	public class _Explorer
+	public class Explorer
 	{
-		protected Microsoft.Office.Core.CommandBars commandBars = new Microsoft.Office.Core.CommandBars();
+		private Microsoft.Office.Core.CommandBars commandBars = new Microsoft.Office.Core.CommandBars();
 
 		public Microsoft.Office.Core.CommandBars CommandBars
 		{
 			get { return commandBars; }
 		}
-	}
 
-	public class Explorer : _Explorer
-	{
 		public void SelectFolder(MAPIFolder folder)
 		{
 			// There is no window to show the folder in.
