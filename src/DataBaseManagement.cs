@@ -32,9 +32,9 @@ namespace AntiSapmAddInsForOutlook2003
 		public static void InitDataBase(Outlook.Application applicationObject)
 		{
 			AddToFL(applicationObject.Session.CurrentUser.Address);//my first mail address
-			string filePath1 = "C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\SolutionList.xml";
+			string filePath = "C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\SolutionList.xml";
 			//load question & solution ds
-			dsQuestionSolution.ReadXml(filePath1);
+			dsQuestionSolution.ReadXml(filePath);
 		}
 
 		public static bool HasCA(string mail_body)
@@ -256,38 +256,38 @@ namespace AntiSapmAddInsForOutlook2003
 				DelFromFL(from);
 				if(File.Exists(filePath))
 				{
-					DataSet dsFlList1 = new DataSet();
-					dsFlList1.ReadXml(filePath);
+					DataSet dsBlList = new DataSet();
+					dsBlList.ReadXml(filePath);
 					if(InBL(from)==true)
 					{
 						return;
 					}
-					if(dsFlList1.Tables.Contains("BL")==true)
+					if(dsBlList.Tables.Contains("BL")==true)
 					{
-						DataRow dr = dsFlList1.Tables["BL"].NewRow();
+						DataRow dr = dsBlList.Tables["BL"].NewRow();
 						dr["Email"] = from;
-						dsFlList1.Tables["BL"].Rows.Add(dr);
-						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+						dsBlList.Tables["BL"].Rows.Add(dr);
+						dsBlList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 					}
 					else
 					{
-						dsFlList1.Tables.Add("BL");
-						dsFlList1.Tables["BL"].Columns.Add("Email");
-						DataRow dr = dsFlList1.Tables["BL"].NewRow();
+						dsBlList.Tables.Add("BL");
+						dsBlList.Tables["BL"].Columns.Add("Email");
+						DataRow dr = dsBlList.Tables["BL"].NewRow();
 						dr["Email"] = from;
-						dsFlList1.Tables["BL"].Rows.Add(dr);
-						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+						dsBlList.Tables["BL"].Rows.Add(dr);
+						dsBlList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 					}
 				}
 				else
 				{
-					DataSet dsFlList1 = new DataSet();
-					dsFlList1.Tables.Add("BL");
-					dsFlList1.Tables["BL"].Columns.Add("Email");
-					DataRow dr = dsFlList1.Tables["BL"].NewRow();
+					DataSet dsBlList = new DataSet();
+					dsBlList.Tables.Add("BL");
+					dsBlList.Tables["BL"].Columns.Add("Email");
+					DataRow dr = dsBlList.Tables["BL"].NewRow();
 					dr["Email"] = from;
-					dsFlList1.Tables["BL"].Rows.Add(dr);
-					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					dsBlList.Tables["BL"].Rows.Add(dr);
+					dsBlList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 				}
 			}
 			catch(Exception ex)
@@ -380,38 +380,38 @@ namespace AntiSapmAddInsForOutlook2003
 				string filePath=fileDir + "SentQuesPWList.xml";
 				if(File.Exists(filePath))
 				{
-					DataSet dsFlList1 = new DataSet();
-					dsFlList1.ReadXml(filePath);
+					DataSet dsSentQuesPWList = new DataSet();
+					dsSentQuesPWList.ReadXml(filePath);
 					if(InSentQuesPWList(sent_ques_pw)==true)
 					{
 						return;
 					}
-					if(dsFlList1.Tables.Contains("SentQuesPWList")==true)
+					if(dsSentQuesPWList.Tables.Contains("SentQuesPWList")==true)
 					{
-						DataRow dr = dsFlList1.Tables["SentQuesPWList"].NewRow();
+						DataRow dr = dsSentQuesPWList.Tables["SentQuesPWList"].NewRow();
 						dr["SentQuesPW"] = sent_ques_pw;
-						dsFlList1.Tables["SentQuesPWList"].Rows.Add(dr);
-						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+						dsSentQuesPWList.Tables["SentQuesPWList"].Rows.Add(dr);
+						dsSentQuesPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 					}
 					else
 					{
-						dsFlList1.Tables.Add("SentQuesPWList");
-						dsFlList1.Tables["SentQuesPWList"].Columns.Add("SentQuesPW");
-						DataRow dr = dsFlList1.Tables["SentQuesPWList"].NewRow();
+						dsSentQuesPWList.Tables.Add("SentQuesPWList");
+						dsSentQuesPWList.Tables["SentQuesPWList"].Columns.Add("SentQuesPW");
+						DataRow dr = dsSentQuesPWList.Tables["SentQuesPWList"].NewRow();
 						dr["SentQuesPW"] = sent_ques_pw;
-						dsFlList1.Tables["SentQuesPWList"].Rows.Add(dr);
-						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+						dsSentQuesPWList.Tables["SentQuesPWList"].Rows.Add(dr);
+						dsSentQuesPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 					}
 				}
 				else
 				{
-					DataSet dsFlList1 = new DataSet();
-					dsFlList1.Tables.Add("SentQuesPWList");
-					dsFlList1.Tables["SentQuesPWList"].Columns.Add("SentQuesPW");
-					DataRow dr = dsFlList1.Tables["SentQuesPWList"].NewRow();
+					DataSet dsSentQuesPWList = new DataSet();
+					dsSentQuesPWList.Tables.Add("SentQuesPWList");
+					dsSentQuesPWList.Tables["SentQuesPWList"].Columns.Add("SentQuesPW");
+					DataRow dr = dsSentQuesPWList.Tables["SentQuesPWList"].NewRow();
 					dr["SentQuesPW"] = sent_ques_pw;
-					dsFlList1.Tables["SentQuesPWList"].Rows.Add(dr);
-					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					dsSentQuesPWList.Tables["SentQuesPWList"].Rows.Add(dr);
+					dsSentQuesPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 				}
 			}
 			catch(Exception ex)
@@ -498,38 +498,38 @@ namespace AntiSapmAddInsForOutlook2003
 					Directory.CreateDirectory(fileDir);
 				if(File.Exists(filePath))
 				{
-					DataSet dsFlList1 = new DataSet();
-					dsFlList1.ReadXml(filePath);
+					DataSet dsCREPWList = new DataSet();
+					dsCREPWList.ReadXml(filePath);
 					if(InCREPWList(CRE_pw,to)==true)
 					{
 						return;
 					}
-					if(dsFlList1.Tables.Contains("CREPWList")==true)
+					if(dsCREPWList.Tables.Contains("CREPWList")==true)
 					{
-						DataRow dr = dsFlList1.Tables["CREPWList"].NewRow();
+						DataRow dr = dsCREPWList.Tables["CREPWList"].NewRow();
 						dr["CREPW"] = CRE_pw;
-						dsFlList1.Tables["CREPWList"].Rows.Add(dr);
-						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+						dsCREPWList.Tables["CREPWList"].Rows.Add(dr);
+						dsCREPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 					}
 					else
 					{
-						dsFlList1.Tables.Add("CREPWList");
-						dsFlList1.Tables["CREPWList"].Columns.Add("CREPW");
-						DataRow dr = dsFlList1.Tables["CREPWList"].NewRow();
+						dsCREPWList.Tables.Add("CREPWList");
+						dsCREPWList.Tables["CREPWList"].Columns.Add("CREPW");
+						DataRow dr = dsCREPWList.Tables["CREPWList"].NewRow();
 						dr["CREPW"] = CRE_pw;
-						dsFlList1.Tables["CREPWList"].Rows.Add(dr);
-						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+						dsCREPWList.Tables["CREPWList"].Rows.Add(dr);
+						dsCREPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 					}
 				}
 				else
 				{
-					DataSet dsFlList1 = new DataSet();
-					dsFlList1.Tables.Add("CREPWList");
-					dsFlList1.Tables["CREPWList"].Columns.Add("CREPW");
-					DataRow dr = dsFlList1.Tables["CREPWList"].NewRow();
+					DataSet dsCREPWList = new DataSet();
+					dsCREPWList.Tables.Add("CREPWList");
+					dsCREPWList.Tables["CREPWList"].Columns.Add("CREPW");
+					DataRow dr = dsCREPWList.Tables["CREPWList"].NewRow();
 					dr["CREPW"] = CRE_pw;
-					dsFlList1.Tables["CREPWList"].Rows.Add(dr);
-					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					dsCREPWList.Tables["CREPWList"].Rows.Add(dr);
+					dsCREPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 				}
 			}
 			catch(Exception ex)
@@ -620,38 +620,38 @@ namespace AntiSapmAddInsForOutlook2003
 					Directory.CreateDirectory(fileDir);
 				if(File.Exists(filePath))
 				{
-					DataSet dsFlList1 = new DataSet();
-					dsFlList1.ReadXml(filePath);
+					DataSet dsResponseCREPWList = new DataSet();
+					dsResponseCREPWList.ReadXml(filePath);
 					if(InResponseCREPWList(responseCRE_pw,to)==true)
 					{
 						return;
 					}
-					if(dsFlList1.Tables.Contains("ResponseCREPWList")==true)
+					if(dsResponseCREPWList.Tables.Contains("ResponseCREPWList")==true)
 					{
-						DataRow dr = dsFlList1.Tables["ResponseCREPWList"].NewRow();
+						DataRow dr = dsResponseCREPWList.Tables["ResponseCREPWList"].NewRow();
 						dr["ResponseCREPW"] = responseCRE_pw;
-						dsFlList1.Tables["ResponseCREPWList"].Rows.Add(dr);
-						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+						dsResponseCREPWList.Tables["ResponseCREPWList"].Rows.Add(dr);
+						dsResponseCREPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 					}
 					else
 					{
-						dsFlList1.Tables.Add("ResponseCREPWList");
-						dsFlList1.Tables["ResponseCREPWList"].Columns.Add("ResponseCREPW");
-						DataRow dr = dsFlList1.Tables["ResponseCREPWList"].NewRow();
+						dsResponseCREPWList.Tables.Add("ResponseCREPWList");
+						dsResponseCREPWList.Tables["ResponseCREPWList"].Columns.Add("ResponseCREPW");
+						DataRow dr = dsResponseCREPWList.Tables["ResponseCREPWList"].NewRow();
 						dr["ResponseCREPW"] = responseCRE_pw;
-						dsFlList1.Tables["ResponseCREPWList"].Rows.Add(dr);
-						dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+						dsResponseCREPWList.Tables["ResponseCREPWList"].Rows.Add(dr);
+						dsResponseCREPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 					}
 				}
 				else
 				{
-					DataSet dsFlList1 = new DataSet();
-					dsFlList1.Tables.Add("ResponseCREPWList");
-					dsFlList1.Tables["ResponseCREPWList"].Columns.Add("ResponseCREPW");
-					DataRow dr = dsFlList1.Tables["ResponseCREPWList"].NewRow();
+					DataSet dsResponseCREPWList = new DataSet();
+					dsResponseCREPWList.Tables.Add("ResponseCREPWList");
+					dsResponseCREPWList.Tables["ResponseCREPWList"].Columns.Add("ResponseCREPW");
+					DataRow dr = dsResponseCREPWList.Tables["ResponseCREPWList"].NewRow();
 					dr["ResponseCREPW"] = responseCRE_pw;
-					dsFlList1.Tables["ResponseCREPWList"].Rows.Add(dr);
-					dsFlList1.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
+					dsResponseCREPWList.Tables["ResponseCREPWList"].Rows.Add(dr);
+					dsResponseCREPWList.WriteXml(filePath,System.Data.XmlWriteMode.WriteSchema);
 				}
 			}
 			catch(Exception ex)
