@@ -11,28 +11,28 @@ namespace AntiSapmAddInsForOutlook2003
 	{
 		public static void btnAbout_Click(CommandBarButton Ctrl, ref bool CancelDefault)
 		{
-			About2 aboutFrom=new About2();
-			aboutFrom.ShowDialog();
+			About2 aboutForm=new About2();
+			aboutForm.ShowDialog();
 		}	
 		public static void btnEditList_Click(CommandBarButton Ctrl, ref bool CancelDefault)
 		{
-			WhiteAndBlackList viewReport=new WhiteAndBlackList();
-			viewReport.ShowDialog();
+			WhiteAndBlackList listForm=new WhiteAndBlackList();
+			listForm.ShowDialog();
 
 		}
 		public static void UpdateDB()
 		{
 			foreach(object obj in Connect.contactFolder.Items)
 			{
-				ContactItem iitem=obj as ContactItem;
-				if(iitem!=null)
+				ContactItem contactItem=obj as ContactItem;
+				if(contactItem!=null)
 				{
-					if(!DataBaseManagement.InFL(iitem.Email1Address))
+					if(!DataBaseManagement.InFL(contactItem.Email1Address))
 					{
 						
 						try
 						{
-							DataBaseManagement.AddToFL(iitem.Email1Address);
+							DataBaseManagement.AddToFL(contactItem.Email1Address);
 						}
 						catch
 						{
@@ -47,20 +47,20 @@ namespace AntiSapmAddInsForOutlook2003
 		
 		public static void btnUpdateDB_Click(CommandBarButton Ctrl, ref bool CancelDefault)
 		{
-			System.Threading.Thread bbb=new System.Threading.Thread(new System.Threading.ThreadStart(UpdateDB));
+			System.Threading.Thread updateThread=new System.Threading.Thread(new System.Threading.ThreadStart(UpdateDB));
 			try
 			{
 				foreach(object obj in Connect.contactFolder.Items)
 				{
-					ContactItem iitem=obj as ContactItem;
-					if(iitem!=null)
+					ContactItem contactItem=obj as ContactItem;
+					if(contactItem!=null)
 					{
-						if(!DataBaseManagement.InFL(iitem.Email1Address))
+						if(!DataBaseManagement.InFL(contactItem.Email1Address))
 						{
 				
 							try
 							{
-							DataBaseManagement.AddToFL(iitem.Email1Address);
+							DataBaseManagement.AddToFL(contactItem.Email1Address);
 							}
 							catch
 							{
@@ -101,13 +101,13 @@ namespace AntiSapmAddInsForOutlook2003
 			string message="Your BlackList has been updated!";
 			try
 			{
-				BlackListServer.IBlackList rb=System.Runtime.Remoting.RemotingServices.Connect(typeof(BlackListServer.IBlackList), "http://localhost:65100/BlackListServer") as BlackListServer.IBlackList;
+				BlackListServer.IBlackList blackList=System.Runtime.Remoting.RemotingServices.Connect(typeof(BlackListServer.IBlackList), "http://localhost:65100/BlackListServer") as BlackListServer.IBlackList;
 
-				System.Data.DataSet dssTemp=rb.GetBlackList();
+				System.Data.DataSet dsBlackList=blackList.GetBlackList();
 
 				string newFile="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\BlackDomainList.xml";
-				dssTemp.WriteXml(newFile);
-				DataBaseManagement.dsBlackDomainList=dssTemp.Copy();
+				dsBlackList.WriteXml(newFile);
+				DataBaseManagement.dsBlackDomainList=dsBlackList.Copy();
 				MessageBox.Show(message,"Black Domain List Download");
 				
 			}
@@ -122,8 +122,8 @@ namespace AntiSapmAddInsForOutlook2003
 		public static void killingList_Click(CommandBarButton Ctrl, ref bool CancelDefault)
 		{
 
-			KillingTitleList viewReport=new KillingTitleList();
-			viewReport.ShowDialog();
+			KillingTitleList killingListForm=new KillingTitleList();
+			killingListForm.ShowDialog();
 		}
 		public static void outLookApp_NewMailEx(string EntryIDCollection)	
 		{
@@ -133,16 +133,16 @@ namespace AntiSapmAddInsForOutlook2003
 				if(Connect.status=="Off")
 					return ;
 
-				char[] MyChar = {','}; 
+				char[] separator = {','}; 
 				// Split  
-				string[] spearate =EntryIDCollection.Split(MyChar);
+				string[] entryIDs =EntryIDCollection.Split(separator);
 
-				foreach(string k in spearate)
+				foreach(string entryID in entryIDs)
 				{
 					// One mail that fails must not leave the rest of the batch unchecked.
 					try
 					{
-					object obj = Connect.applicationObject.Session.GetItemFromID(k,Connect.inBoxFolder.StoreID);
+					object obj = Connect.applicationObject.Session.GetItemFromID(entryID,Connect.inBoxFolder.StoreID);
 					MailItem newMail = obj as MailItem;
 
 					if(newMail!=null)
@@ -161,19 +161,19 @@ namespace AntiSapmAddInsForOutlook2003
 			{
 			}
 		}
-		public static void outLookApp_ItemSent(object obj, ref bool rb)
+		public static void outLookApp_ItemSent(object obj, ref bool cancel)
 		{
 			try
 			{
 				if(Connect.status=="Off")
 					return ;
-				MailItem SentItem = obj as MailItem;
-				if(SentItem!=null)
+				MailItem sentItem = obj as MailItem;
+				if(sentItem!=null)
 				{
-					foreach(Microsoft.Office.Interop.Outlook.Recipient recip in SentItem.Recipients)
+					foreach(Microsoft.Office.Interop.Outlook.Recipient recip in sentItem.Recipients)
 					{
 						
-							if(!QuestionBasedProcess.IsControlInfoMail(SentItem.Body))
+							if(!QuestionBasedProcess.IsControlInfoMail(sentItem.Body))
 							{
 								string to=recip.Address;
 								DataBaseManagement.AddToFL(to);

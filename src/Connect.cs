@@ -33,7 +33,7 @@ namespace AntiSapmAddInsForOutlook2003
 		public static Office.CommandBarButton     statusButton;
 		public static Office.CommandBarButton     editListButton;
 		public static Office.CommandBarButton     aboutButton;
-		public static Office.CommandBarButton     killingTitelButton;
+		public static Office.CommandBarButton     killingTitleButton;
 		public static Office.CommandBarButton     updateDBButton;
 		public static Office.CommandBarButton     updateBlackListButton;
 
@@ -129,8 +129,8 @@ namespace AntiSapmAddInsForOutlook2003
 				Events.RegisterEvent_StandardBoxButton(statusButton, "Anti-Spammer:On");
 				editListButton   = AddInsUI.AddButtonToAntiSpammerBar(toolbar, "EditW&BList");
 				Events.RegisterEvent_StandardBoxButton(editListButton, "EditW&BList");
-				killingTitelButton   = AddInsUI.AddButtonToAntiSpammerBar(toolbar, "KillingList");
-				Events.RegisterEvent_StandardBoxButton(killingTitelButton, "KillingList");
+				killingTitleButton   = AddInsUI.AddButtonToAntiSpammerBar(toolbar, "KillingList");
+				Events.RegisterEvent_StandardBoxButton(killingTitleButton, "KillingList");
 				aboutButton      = AddInsUI.AddButtonToAntiSpammerBar(toolbar, "About");
 				Events.RegisterEvent_StandardBoxButton(aboutButton, "About");
 				updateDBButton   = AddInsUI.AddButtonToAntiSpammerBar(toolbar, "UpdateDB");

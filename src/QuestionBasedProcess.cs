@@ -50,13 +50,13 @@ namespace AntiSapmAddInsForOutlook2003
 				{
 					if(!controlEmail.has_ca&&!controlEmail.in_fl&&!controlEmail.in_bl)
 					{
-						DialogResult flhs=MessageBox.Show(newMail.SenderName +":"+newMail.SenderEmailAddress+"\nHas CORRECTLY answered the question.\nCA Status: NO!\nAdd it to WhiteList?","Add to WhiteList",MessageBoxButtons.YesNoCancel);
-						if(DialogResult.Yes==flhs)
+						DialogResult choice=MessageBox.Show(newMail.SenderName +":"+newMail.SenderEmailAddress+"\nHas CORRECTLY answered the question.\nCA Status: NO!\nAdd it to WhiteList?","Add to WhiteList",MessageBoxButtons.YesNoCancel);
+						if(DialogResult.Yes==choice)
 						{
 							DataBaseManagement.AddToFL(alice_email_address);
 							MoveAllFriendMailsToInBox(alice_email_address);
 						}
-						if(DialogResult.No==flhs)
+						if(DialogResult.No==choice)
 						{
 							DataBaseManagement.AddToBL(alice_email_address);
 							MoveAllBadMailsToDeletedBox(alice_email_address);
@@ -69,8 +69,8 @@ namespace AntiSapmAddInsForOutlook2003
 
 					if(controlEmail.has_ca&&!controlEmail.in_fl&&!controlEmail.in_bl)
 					{
-						DialogResult flhs=MessageBox.Show(newMail.SenderName.ToUpper() +":"+newMail.SenderEmailAddress+"\nHas CORRECTLY answered the question.\nCA Status: YES!\nAdd it to WhiteList?","Add to WhiteList",MessageBoxButtons.YesNo);
-						if(DialogResult.Yes==flhs)
+						DialogResult choice=MessageBox.Show(newMail.SenderName.ToUpper() +":"+newMail.SenderEmailAddress+"\nHas CORRECTLY answered the question.\nCA Status: YES!\nAdd it to WhiteList?","Add to WhiteList",MessageBoxButtons.YesNo);
+						if(DialogResult.Yes==choice)
 						{
 							DataBaseManagement.AddToFL(alice_email_address);
 							MoveAllFriendMailsToInBox(alice_email_address);
@@ -176,8 +176,8 @@ namespace AntiSapmAddInsForOutlook2003
 				mi.Subject="QuestionMail";
 				mi.BodyFormat =OlBodyFormat.olFormatHTML;
             
-				string IntOfPassword=System.Convert.ToInt32(newPassword.Substring(5,3)).ToString();
-				string file="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\QuestionPics\\"+IntOfPassword+".jpg";
+				string picNumber=System.Convert.ToInt32(newPassword.Substring(5,3)).ToString();
+				string file="C:\\Program Files\\AntiSapmAddInsForOutlook2003Setup\\QuestionPics\\"+picNumber+".jpg";
 							
 				FileInfo fi=new FileInfo(file);
 				mi.Attachments.Add(file,OlAttachmentType.olByValue,1,fi.Name);
@@ -211,17 +211,17 @@ namespace AntiSapmAddInsForOutlook2003
 		{
 			try
 			{
-				int a1=mail_body.IndexOf("<Answer>");
-				string a2=mail_body.Substring(a1+8,4);
-				string IntOfPassword=System.Convert.ToInt32(mail_status.entri_password2.Substring(5,3)).ToString();
-				string a3=IntOfPassword+".jpg";
-				DataView d1=new DataView(DataBaseManagement.dsQuestionSolution.Tables["SolustionList"]);
-				d1.RowFilter="PicName='"+a3+"'";
-				if(d1.Count>0)
+				int answerStart=mail_body.IndexOf("<Answer>");
+				string answer=mail_body.Substring(answerStart+8,4);
+				string picNumber=System.Convert.ToInt32(mail_status.entri_password2.Substring(5,3)).ToString();
+				string picName=picNumber+".jpg";
+				DataView dvSolution=new DataView(DataBaseManagement.dsQuestionSolution.Tables["SolustionList"]);
+				dvSolution.RowFilter="PicName='"+picName+"'";
+				if(dvSolution.Count>0)
 				{
-					DataRow[] drow=d1.Table.Select("PicName='"+a3+"'");
-					string a4=drow[0].ItemArray.GetValue(1).ToString();
-					if(a4==a2)
+					DataRow[] drow=dvSolution.Table.Select("PicName='"+picName+"'");
+					string solution=drow[0].ItemArray.GetValue(1).ToString();
+					if(solution==answer)
 						return true;
 					else
 						return false;
